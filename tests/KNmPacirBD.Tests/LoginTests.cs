@@ -1,26 +1,30 @@
-using System.Net;
-using System.Net.Sockets;
+using KNmPacirServer;
 using Xunit;
 
 namespace KNmPacirBD.Tests
 {
-	public class LoginTests
+	public class LoginTests : PruebaConServidor
 	{
 		[Fact]
 		public void ProgramLoginSinServidorDevuelveCeroConElError()
 		{
-			TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
-			libre.Start();
-			int puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
-			libre.Stop();
-			KNmPacir cliente = new KNmPacir();
-			cliente.Set_Appserver("localhost", puerto.ToString());
+			KNmPacir sinServidor = new KNmPacir();
+			sinServidor.Set_Appserver("localhost", PuertoLibre());
 
-			int resultado = cliente.ProgramLogin(new object[] { "usuario", "clave" }, out object salida, out string error);
+			int resultado = sinServidor.ProgramLogin(new object[] { "usuario", "clave" }, out object salida, out string error);
 
 			Assert.Equal(0, resultado);
 			Assert.Equal(0, salida);
 			Assert.False(string.IsNullOrEmpty(error));
+		}
+
+		[Fact]
+		public void ProgramLoginConClaveVaciaDevuelveUnoConElTextoDelServidor()
+		{
+			Conectar("", out int resultado, out string error);
+
+			Assert.Equal(1, resultado);
+			Assert.Equal("Usuario o clave vacios", error);
 		}
 	}
 }
