@@ -1,4 +1,3 @@
-using KNmPacirServer;
 using Xunit;
 
 namespace KNmPacirBD.Tests
