@@ -1,4 +1,3 @@
-using System;
 using System.ServiceModel;
 
 namespace KactusDiscovery
@@ -23,6 +22,6 @@ namespace KactusDiscovery
 		/// <summary>
 		/// The channel to the application server.
 		/// </summary>
-		public T Channel { get; private set; }
+		public T Channel { get; }
 	}
 }

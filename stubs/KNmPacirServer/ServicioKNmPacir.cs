@@ -42,10 +42,7 @@ namespace KNmPacirServer
 		/// </summary>
 		private List<object[]> FilasGuardadas(string ProviderName)
 		{
-			if (!proveedores.ContainsKey(ProviderName))
-			{
-				proveedores[ProviderName] = new List<object[]>();
-			}
+			proveedores.TryAdd(ProviderName, new List<object[]>());
 			return proveedores[ProviderName];
 		}
 

@@ -1,8 +1,6 @@
 // Stand-in: the COM interface IAppServer of the Midas type library, which a DataSnap client
 // dataset calls. No registry serves that type library, so only the seven members that
 // KNmPacirBD.KNmPacir implements are declared here, with the same signatures.
-using System;
-
 namespace Midas
 {
 	/// <summary>
