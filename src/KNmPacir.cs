@@ -501,6 +501,11 @@ namespace KNmPacirBD
 			// The values are kept so InicializaServer can rebuild the channel after a failure.
 			g_valueA = valueA;
 			g_valueB = valueB;
+			// The channel being replaced, often faulted, is aborted so its resources are released.
+			if (com != null)
+			{
+				((IClientChannel)com).Abort();
+			}
 			com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmPacirWCF>(valueA, valueB).Channel;
 		}
 
