@@ -91,7 +91,7 @@ namespace KNmPacirBD
 			}
 			// The contract takes object[], so a single value is wrapped as a one-element array.
 			// Because DBNull was turned into "" above, it arrives as { "" }.
-			object[] array = ((!(Params is object[]) || Params is DBNull) ? new object[1] { Params } : ((object[])Params));
+			object[] array = (Params is object[]) ? (object[])Params : new object[] { Params };
 			try
 			{
 				object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
@@ -128,7 +128,7 @@ namespace KNmPacirBD
 		{
 			// DBNull becomes { "" } because the contract needs an array. Any other value must
 			// already be an object[].
-			object[] Data2 = ((!(Data is DBNull)) ? ((object[])Data) : new object[1] { "" });
+			object[] Data2 = (Data is DBNull) ? new object[] { "" } : (object[])Data;
 			try
 			{
 				return com.AS_DataRequest(ProviderName, Data2);
@@ -274,13 +274,13 @@ namespace KNmPacirBD
 			{
 				// Transport failures during login come back as a return value of 0 with the error
 				// text, not as an exception. InicializaServer depends on this.
-				p_data_out = (object)0;
+				p_data_out = 0;
 				p_txtError = ex3.Message;
 				return 0;
 			}
 			catch (TimeoutException ex5)
 			{
-				p_data_out = (object)0;
+				p_data_out = 0;
 				p_txtError = ex5.Message;
 				return 0;
 			}
@@ -292,7 +292,7 @@ namespace KNmPacirBD
 
 		public int Generic(object pDataIN, out object pDataOUT)
 		{
-			object[] Params = ((!(pDataIN is DBNull)) ? ((object[])pDataIN) : new object[1] { "" });
+			object[] Params = (pDataIN is DBNull) ? new object[] { "" } : (object[])pDataIN;
 			try
 			{
 				int result = com.Generic(Params, out var pDataOUT2);
@@ -371,8 +371,7 @@ namespace KNmPacirBD
 		{
 			try
 			{
-				object[] arrPrograma = (object[])pArrPrograma;
-				com.BuscarPathProgramaArreglo(arrPrograma, pStParams, pStTipUsua, pStCodUsua, out var pDataOUT2);
+				com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out var pDataOUT2);
 				pDataOUT = pDataOUT2;
 			}
 			catch (FaultException ex)
@@ -397,8 +396,7 @@ namespace KNmPacirBD
 		{
 			try
 			{
-				object[] pDataIN2 = (object[])pDataIN;
-				return com.GenerarRMT(pDataIN2);
+				return com.GenerarRMT((object[])pDataIN);
 			}
 			catch (FaultException ex)
 			{
@@ -422,8 +420,7 @@ namespace KNmPacirBD
 		{
 			try
 			{
-				object[] pDataIN2 = (object[])pDataIN;
-				com.AsignaEmpresa(pDataIN2);
+				com.AsignaEmpresa((object[])pDataIN);
 			}
 			catch (FaultException ex)
 			{
@@ -447,8 +444,7 @@ namespace KNmPacirBD
 		{
 			try
 			{
-				object[] array = (object[])pDataIN;
-				int result = com.EjecutarSQL(array, out var pDataOUT2, out pStError);
+				int result = com.EjecutarSQL((object[])pDataIN, out var pDataOUT2, out pStError);
 				pDataOUT = pDataOUT2;
 				return result;
 			}
@@ -461,16 +457,14 @@ namespace KNmPacirBD
 				// The retry casts pDataIN again from the original argument and calls EjecutarSQL
 				// once on the new channel.
 				InicializaServer();
-				object[] array2 = (object[])pDataIN;
-				int result2 = com.EjecutarSQL(array2, out var pDataOUT3, out pStError);
+				int result2 = com.EjecutarSQL((object[])pDataIN, out var pDataOUT3, out pStError);
 				pDataOUT = pDataOUT3;
 				return result2;
 			}
 			catch (TimeoutException)
 			{
 				InicializaServer();
-				object[] array3 = (object[])pDataIN;
-				int result3 = com.EjecutarSQL(array3, out var pDataOUT4, out pStError);
+				int result3 = com.EjecutarSQL((object[])pDataIN, out var pDataOUT4, out pStError);
 				pDataOUT = pDataOUT4;
 				return result3;
 			}
@@ -518,13 +512,13 @@ namespace KNmPacirBD
 			{
 				// A faulted WCF channel cannot be closed normally, because Close throws in that
 				// state. So it is aborted instead.
-				if (((IClientChannel)com).State == System.ServiceModel.CommunicationState.Faulted)
+				if (((IClientChannel)com).State == CommunicationState.Faulted)
 				{
 					((IClientChannel)com).Abort();
 				}
 				else
 				{
-					((ICommunicationObject)(IClientChannel)com).Close();
+					((IClientChannel)com).Close();
 				}
 			}
 		}
