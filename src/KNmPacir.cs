@@ -56,22 +56,22 @@ namespace KNmPacirBD
 				// The call is retried once on a new, logged-in channel. A failure during the retry
 				// is not caught by this method.
 				InicializaServer();
-				object result2 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-				if (result2 == null)
+				object result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+				if (result == null)
 				{
 					return DBNull.Value;
 				}
-				return result2;
+				return result;
 			}
 			catch (TimeoutException)
 			{
 				InicializaServer();
-				object result3 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-				if (result3 == null)
+				object result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+				if (result == null)
 				{
 					return DBNull.Value;
 				}
-				return result3;
+				return result;
 			}
 			catch (Exception ex4)
 			{
@@ -91,11 +91,11 @@ namespace KNmPacirBD
 			}
 			// The contract takes object[], so a single value is wrapped as a one-element array.
 			// Because DBNull was turned into "" above, it arrives as { "" }.
-			object[] array = (Params is object[]) ? (object[])Params : new object[] { Params };
+			object[] arrParams = (Params is object[]) ? (object[])Params : new object[] { Params };
 			try
 			{
-				object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
-				// Params is reset to "" after the call. The array the server hands back in array
+				object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
+				// Params is reset to "" after the call. The array the server hands back in arrParams
 				// is never copied to the caller.
 				Params = "";
 				return result;
@@ -107,16 +107,16 @@ namespace KNmPacirBD
 			catch (CommunicationException)
 			{
 				InicializaServer();
-				object result2 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+				object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
 				Params = "";
-				return result2;
+				return result;
 			}
 			catch (TimeoutException)
 			{
 				InicializaServer();
-				object result3 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+				object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arrParams, ref OwnerData);
 				Params = "";
-				return result3;
+				return result;
 			}
 			catch (Exception ex4)
 			{
@@ -128,10 +128,10 @@ namespace KNmPacirBD
 		{
 			// DBNull becomes { "" } because the contract needs an array. Any other value must
 			// already be an object[].
-			object[] Data2 = (Data is DBNull) ? new object[] { "" } : (object[])Data;
+			object[] arrData = (Data is DBNull) ? new object[] { "" } : (object[])Data;
 			try
 			{
-				return com.AS_DataRequest(ProviderName, Data2);
+				return com.AS_DataRequest(ProviderName, arrData);
 			}
 			catch (FaultException ex)
 			{
@@ -140,7 +140,7 @@ namespace KNmPacirBD
 			catch (CommunicationException)
 			{
 				InicializaServer();
-				return com.AS_DataRequest(ProviderName, Data2);
+				return com.AS_DataRequest(ProviderName, arrData);
 			}
 			catch (TimeoutException e)
 			{
@@ -292,10 +292,10 @@ namespace KNmPacirBD
 
 		public int Generic(object pDataIN, out object pDataOUT)
 		{
-			object[] Params = (pDataIN is DBNull) ? new object[] { "" } : (object[])pDataIN;
+			object[] arrDataIN = (pDataIN is DBNull) ? new object[] { "" } : (object[])pDataIN;
 			try
 			{
-				int result = com.Generic(Params, out var pDataOUT2);
+				int result = com.Generic(arrDataIN, out var pDataOUT2);
 				pDataOUT = pDataOUT2;
 				return result;
 			}
@@ -457,16 +457,16 @@ namespace KNmPacirBD
 				// The retry casts pDataIN again from the original argument and calls EjecutarSQL
 				// once on the new channel.
 				InicializaServer();
-				int result2 = com.EjecutarSQL((object[])pDataIN, out var pDataOUT3, out pStError);
-				pDataOUT = pDataOUT3;
-				return result2;
+				int result = com.EjecutarSQL((object[])pDataIN, out var pDataOUT2, out pStError);
+				pDataOUT = pDataOUT2;
+				return result;
 			}
 			catch (TimeoutException)
 			{
 				InicializaServer();
-				int result3 = com.EjecutarSQL((object[])pDataIN, out var pDataOUT4, out pStError);
-				pDataOUT = pDataOUT4;
-				return result3;
+				int result = com.EjecutarSQL((object[])pDataIN, out var pDataOUT2, out pStError);
+				pDataOUT = pDataOUT2;
+				return result;
 			}
 			catch (Exception ex4)
 			{
