@@ -11,7 +11,7 @@ namespace KNmPacirBD
 	[Guid("1DC66F8E-B1B4-4364-A68C-277A51CC637C")]
 	public interface IKNmPacir
 	{
-		void Set_Appserver(string valueA, string valueB);
+		void Set_Appserver(string pStServidor, string pStPuerto);
 
 		int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
 

@@ -30,9 +30,9 @@ namespace KNmPacirBD
 
 		private string g_Txterror;
 
-		private string g_valueA;
+		private string g_servidor;
 
-		private string g_valueB;
+		private string g_puerto;
 
 		public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
 		{
@@ -479,7 +479,7 @@ namespace KNmPacirBD
 			// The order matters: first rebuild the channel from the saved endpoint values, then
 			// log in again with the saved g_data_in. Without the re-login, the new session would
 			// not be authenticated.
-			Set_Appserver(g_valueA, g_valueB);
+			Set_Appserver(g_servidor, g_puerto);
 			// A result of 1 means the re-login failed, and the server's error text is raised. If
 			// the re-login itself hits a communication error or timeout, ProgramLogin returns 0,
 			// so no exception is raised here and the caller's retry runs anyway.
@@ -489,17 +489,17 @@ namespace KNmPacirBD
 			}
 		}
 
-		public void Set_Appserver(string valueA, string valueB)
+		public void Set_Appserver(string pStServidor, string pStPuerto)
 		{
 			// The values are kept so InicializaServer can rebuild the channel after a failure.
-			g_valueA = valueA;
-			g_valueB = valueB;
+			g_servidor = pStServidor;
+			g_puerto = pStPuerto;
 			// The channel being replaced, often faulted, is aborted so its resources are released.
 			if (com != null)
 			{
 				((IClientChannel)com).Abort();
 			}
-			com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmPacirWCF>(valueA, valueB).Channel;
+			com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmPacirWCF>(pStServidor, pStPuerto).Channel;
 		}
 
 		private void OnChannelFaulted(object sender, EventArgs e)
